@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using TCPMessageServer;
+using Message = TCPMessageServer.Message;
 
 namespace TCPMessageServerDemo
 {
