@@ -104,6 +104,7 @@ namespace MessageServerStub
                 Console.WriteLine("'{0}' logged in as client {1}", login.Title, id);
                 FileStream file = null;
                 long left = 0;
+                int chunkSize = 0;
                 while (true)
                 {
                     Message message = Message.Read(reader);
@@ -119,11 +120,13 @@ namespace MessageServerStub
                         case MessageType.File:
                             file = File.Create(Path.Combine(_folder, Path.GetFileName(message.Title)));
                             left = long.Parse(message.Contents);
+                            chunkSize = 0;
                             break;
                         case MessageType.FileChunk:
                             byte[] bytes = Convert.FromBase64String(message.Contents);
                             file.Write(bytes, 0, bytes.Length);
                             left -= bytes.Length;
+                            chunkSize = Math.Max(chunkSize, bytes.Length);
                             break;
                         case MessageType.FileRequest:
                             SendFile(client, id, message.Title, int.Parse(message.Contents));
@@ -131,7 +134,7 @@ namespace MessageServerStub
                     }
                     if (file != null && left == 0)
                     {
-                        Console.WriteLine("Client {0}: took {1}", id, file.Name);
+                        Console.WriteLine("Client {0}: took {1} in chunks of {2} bytes", id, file.Name, chunkSize);
                         file.Close();
                         file = null;
                     }
