@@ -125,13 +125,7 @@ namespace TCPMessageServer.Tests
         [Fact]
         public void SendFileArrivesByteForByte()
         {
-            byte[] bytes = RandomBytes();
-            string path = Path.GetTempFileName();
-            File.WriteAllBytes(path, bytes);
-            DemoClient form = Open();
-            Do(() => Field<MessageClient>(form, "_client").SendFile(path));
-            WaitFor(() => SameFile(Path.Combine(Folder, Path.GetFileName(path)), bytes));
-            File.Delete(path);
+            SendNewFile(Open());
         }
 
         [Fact]
@@ -161,6 +155,9 @@ namespace TCPMessageServer.Tests
         public void BufferSizeSetsTheChunkSizeOfLaterTransfers()
         {
             File.WriteAllBytes(Path.Combine(Folder, "TestFile.docx"), RandomBytes());
+            TextWriter console = Console.Out;
+            StringWriter serverLog = new StringWriter();
+            Console.SetOut(serverLog);
             DemoClient form = Open();
             int chunks = 0;
             Field<MessageClient>(form, "_client").FileReceived += (sender, e) => chunks++;
@@ -168,6 +165,14 @@ namespace TCPMessageServer.Tests
             Assert.Equal("Small Buffer", Get(() => Field<Button>(form, "btnBufferSize").Text));
             Click(form, "btnReceiveFile");
             WaitFor(() => chunks == 2);
+            // The server prints the chunk size of each file that it takes; Console.Out locks itself.
+            string line = SendNewFile(form) + " in chunks of 65536 bytes";
+            WaitFor(() =>
+            {
+                lock (Console.Out)
+                    return serverLog.ToString().Contains(line);
+            });
+            Console.SetOut(console);
             Click(form, "btnBufferSize");
             Click(form, "btnReceiveFile");
             WaitFor(() => chunks == 2 + 25);
@@ -202,6 +207,18 @@ namespace TCPMessageServer.Tests
             client.StartListening();
             Assert.True(loggedIn.WaitOne(10000));
             return client;
+        }
+
+        // Sends a new file through the form's client; returns its name once the server has it.
+        private string SendNewFile(DemoClient form)
+        {
+            byte[] bytes = RandomBytes();
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, bytes);
+            Do(() => Field<MessageClient>(form, "_client").SendFile(path));
+            WaitFor(() => SameFile(Path.Combine(Folder, Path.GetFileName(path)), bytes));
+            File.Delete(path);
+            return Path.GetFileName(path);
         }
 
         private static byte[] RandomBytes()
