@@ -96,9 +96,6 @@ namespace TCPMessageServerDemo
 
         void _client_ClientLogin(object sender, ClientLoginArgs e)
         {
-            // Safe to call before the thread check, because AddToLog marshals to the UI thread
-            // itself.
-            AddToLog("Login Required");
             if (this.InvokeRequired)
             {
                 ClientLoginHandler callback = new ClientLoginHandler(_client_ClientLogin);
@@ -106,6 +103,7 @@ namespace TCPMessageServerDemo
                 return;
             }
 
+            AddToLog("Login Required");
             // Invoke blocks here as well, so Username and Password are filled in before the
             // raising call returns. If the dialog is cancelled, both are left as they were.
             LoginForm frmLogin = new LoginForm();
