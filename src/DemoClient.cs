@@ -112,6 +112,7 @@ namespace TCPMessageServerDemo
                 e.Username = frmLogin.txtUsername.Text;
                 e.Password = frmLogin.txtPassword.Text;
             }
+            frmLogin.Dispose();
         }
 
         void _client_OnError(object sender, ErrorEventArgs e)
